@@ -88,7 +88,7 @@ public static class Program
                     Engine.Frame();
                     return;
                 case "show":
-                    Show(Find(a[1]));
+                    Show(Find(string.Join(' ', a.Skip(1))));
                     return;
                 case "scene":
                     SceneManager.LoadScene(a[1]);
@@ -296,7 +296,7 @@ public static class Program
         Art("Spot", 0, -0.5f).transform.localScale = Vector3.zero;
         GameObject scissor = Art("Scissor", -1, 3);
         scissor.transform.localPosition = new Vector3(-1, 3, -2);
-        scissor.AddComponent<BoxCollider>();
+        scissor.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 1);
         Art("Hint", -12, 0);
         Button("NextActive", 11, 2.5f, scene, "ScissorCalling");
         squish.CuttingText = Make("CuttingText", 0, 4);
