@@ -63,10 +63,9 @@ public class CoinDisplay : MonoBehaviour
                 yield return null;
             }
 
-            // Waits a further duration before writing the final score, which may not equal
-            // TargetScore.
+            // Waits a further duration before writing the final score, TargetScore.
             yield return new WaitForSeconds(duration);
-            gameObject.GetComponent<TextMesh>().text = score.ToString();
+            gameObject.GetComponent<TextMesh>().text = TargetScore.ToString();
         
        
     }
