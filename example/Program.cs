@@ -56,8 +56,8 @@ public static class Program
                         Engine.Frame();
                     return;
                 case "click":
-                    Mouse(a[1], true);
-                    Mouse(a[1], false);
+                    if (Mouse(a[1], true))
+                        Mouse(a[1], false);
                     return;
                 case "press":
                 case "release":
@@ -96,7 +96,7 @@ public static class Program
                     return;
             }
         }
-        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+        catch (Exception)
         {
         }
         Console.WriteLine("not understood: " + line);
@@ -121,15 +121,16 @@ public static class Program
         return found;
     }
 
-    static void Mouse(string name, bool down)
+    static bool Mouse(string name, bool down)
     {
         GameObject target = Find(name);
         if (target == null)
-            return;
+            return false;
         Engine.MousePosition = Camera.main.WorldToScreenPoint(target.transform.position);
         Engine.MouseDown = down;
         Engine.MouseUp = !down;
         Engine.Frame();
+        return true;
     }
 
     static void Show(GameObject go)
