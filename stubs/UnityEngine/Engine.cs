@@ -54,8 +54,7 @@ namespace UnityEngine
             while (fixedTime + 0.02 <= time + 1e-9)
             {
                 fixedTime += 0.02;
-                foreach (MonoBehaviour behaviour in all.Where(b => b.started && Running(b)).ToList())
-                    Call(behaviour, "FixedUpdate");
+                CallStarted(all, "FixedUpdate");
                 foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>(false))
                     body.Step(0.02f);
             }
@@ -72,8 +71,7 @@ namespace UnityEngine
                 pressed.SendMessage("OnMouseUp");
                 pressed = null;
             }
-            foreach (MonoBehaviour behaviour in all.Where(b => b.started && Running(b)).ToList())
-                Call(behaviour, "Update");
+            CallStarted(all, "Update");
             foreach (Coroutine routine in coroutines.ToList())
             {
                 if (!routine.owner || !routine.owner.gameObject.activeInHierarchy)
@@ -97,7 +95,7 @@ namespace UnityEngine
         // Start, before a behaviour's first Update.
         static List<MonoBehaviour> Started()
         {
-            List<MonoBehaviour> all = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> all = Object.FindObjectsOfType<MonoBehaviour>(true).ToList();
             foreach (MonoBehaviour behaviour in all.Where(b => !b.started && Running(b)))
             {
                 behaviour.started = true;
@@ -106,13 +104,20 @@ namespace UnityEngine
             return all;
         }
 
+        static void CallStarted(List<MonoBehaviour> all, string name)
+        {
+            foreach (MonoBehaviour behaviour in all.Where(b => b.started && Running(b)).ToList())
+                Call(behaviour, name);
+        }
+
         static bool Running(MonoBehaviour behaviour)
         {
             return behaviour && behaviour.awoken && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
-        // A load, at the end of the frame, destroys the scene's objects but the DontDestroyOnLoad ones; the example builds the new scene in
-        // sceneLoaded, and its objects wake once all their fields are set, as after Unity reads a scene file.
+        // A load, at the end of the frame, destroys the scene's objects but the DontDestroyOnLoad ones; the example
+        // builds the new scene in sceneLoaded, and its objects wake once all their fields are set, as after Unity
+        // reads a scene file.
         static void LoadScene()
         {
             sceneName = nextScene;
