@@ -53,9 +53,9 @@ public class CoinDisplay : MonoBehaviour
             int target = CoinSystem.GetAdditionalCoin();
             int TargetScore = score + target;
         Debug.Log("progress , score " + score + " : target " + target);
-        // Runs about 11 frames when duration is 1, with timer at 0, 0.1, up to 1.0. Float steps
-        // may skip the last one.
-        for (float timer = 0; timer <= duration; timer +=0.1f)
+        // Runs 11 frames when duration is 1, with timer at 0, 0.1, up to 1.0. Half a step of margin
+        // keeps float steps from skipping the last one, at progress 1, which lands on TargetScore.
+        for (float timer = 0; timer <= duration + 0.05f; timer +=0.1f)
             {
                 float progress = timer / this.duration;
                 score = (int)Mathf.Lerp(score,TargetScore, progress);

@@ -32,6 +32,10 @@ public class ODSScene5Press : MonoBehaviour
     {
         SoundManager.PlaySfx("Coin2", 2f);
     }
+    void OnDestroy()
+    {
+        CoinSystem.OnIncreaseAmount -= CoinSystem_OnIncreaseAmount;
+    }
     // Update is called once per frame
     void Update()
     {

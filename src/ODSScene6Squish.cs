@@ -38,6 +38,10 @@ public class ODSScene6Squish : MonoBehaviour
     {
         SoundManager.PlaySfx("Coin2", 2f);
     }
+    void OnDestroy()
+    {
+        CoinSystem.OnIncreaseAmount -= CoinSystem_OnIncreaseAmount;
+    }
     // Update is called once per frame
     void Update()
     {

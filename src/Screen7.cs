@@ -41,7 +41,9 @@ public class Screen7 : MonoBehaviour {
         // Pausing first stops the press tweens, so the return tweens below do not fight them.
         GameObject.Find("Hand").transform.DOPause();
         GameObject.Find("Hand").transform.DOLocalMove(new Vector3(1.5f, 3, 0), 0.8f);
+        GameObject.Find("Hand1").transform.DOPause();
         GameObject.Find("Hand1").transform.DOScale(1, 0.5f).SetEase(Ease.Linear);
+        GameObject.Find("Hand2").transform.DOPause();
         GameObject.Find("Hand2").transform.DOScale(1, 0.5f).SetEase(Ease.Linear);
         GameObject.Find("MBMix1").transform.DOPause();
         GameObject.Find("MBMix1").transform.DOScaleY(1, 0.5f).SetEase(Ease.Linear);

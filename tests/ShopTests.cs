@@ -15,6 +15,8 @@ public class ShopTests : SceneTest
         Run("wait 0.05");
         int counting = int.Parse(Counter);
         Assert.InRange(counting, 1, 99);
+        Run("wait 0.5");
+        Assert.Equal("100", Counter);
         Run("wait 2");
         Assert.Equal("100", Counter);
 

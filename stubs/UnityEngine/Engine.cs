@@ -173,6 +173,8 @@ namespace UnityEngine
                 return;
             foreach (MonoBehaviour behaviour in Behaviours(root).Where(b => b.gameObject.activeInHierarchy))
                 Wake(behaviour, false);
+            foreach (MonoBehaviour behaviour in Behaviours(root).Where(b => b.awoken))
+                Call(behaviour, "OnDestroy");
             foreach (Transform t in Tree(root.transform))
             {
                 t.gameObject.destroyed = true;
