@@ -81,7 +81,7 @@ public class CoinBuyer : MonoBehaviour
         {
             // Too few coins shows the dialog prefab loaded from Resources. It must exist under
             // that exact name.
-            GameObject obj = GameObject.Instantiate(Resources.Load("GoldDailouge") as GameObject);
+            GameObject.Instantiate(Resources.Load("GoldDailouge"));
                     
             if(isLog)
                 Debug.Log("You have less coin " + (CoinSystem.TotalCoins - BuyingAmount));

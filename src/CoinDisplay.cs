@@ -33,7 +33,7 @@ public class CoinDisplay : MonoBehaviour
     private void OnDisable()
     {
         CoinSystem.OnDecreaseAmount -= CoinSystem_OnDecreaseAmount;
-        CoinSystem.OnIncreaseAmount -= CoinSystem_OnIncreaseAmount; ;
+        CoinSystem.OnIncreaseAmount -= CoinSystem_OnIncreaseAmount;
     }
     // Start is called before the first frame update
     void Start()

@@ -152,7 +152,7 @@ public class ODDScreen7 : MonoBehaviour
                                 // Fill is count over 50 here, while TouchInArea and Rest divide by
                                 // 20; both paths raise the same count, so the bar fills at
                                 // different rates depending on which one ran.
-                                GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount((float)count / (float)(50), 0.5f);
+                                GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(count / 50f, 0.5f);
                                 GameObject.Find("SlimePunch").GetComponent<AudioSource>().Play();
                             }
                             else
@@ -276,7 +276,7 @@ public class ODDScreen7 : MonoBehaviour
         isClickSpawn = true;
         count = 0;
         Bar.SetActive(true);
-        GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount((float)count / (float)(20), 0.1f);
+        GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(count / 20f, 0.1f);
         GameObject.Find("MBMix3").transform.DOScale(Vector2.one, 0.5f).SetEase(Ease.OutBack);
         GameObject.Find("RestBtn").transform.DOLocalMove(new Vector3(-12,-2),0.1f);
         BtnCall();
@@ -364,7 +364,7 @@ public class ODDScreen7 : MonoBehaviour
                                         count++;
                                     }
 
-                                    GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount((float)count / (float)(20), 0.5f);
+                                    GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount(count / 20f, 0.5f);
                                     GameObject.Find("SlimePunch").GetComponent<AudioSource>().Play();
                                 }
                                 else
