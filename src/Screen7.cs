@@ -109,7 +109,7 @@ public class Screen7 : MonoBehaviour {
 
         GameObject.Find("RestBtn").transform.DOLocalMove(new Vector3(-3, -4, 0), .1f).SetDelay(1.5f);
         GameObject.Find("Home").transform.DOLocalMove(new Vector3(-1.5f, 1, 0), 1).SetDelay(2.5f);
-        GameObject.Find("Rate").transform.DOLocalMove(new Vector3(-0, 1, 0), 1).SetDelay(3f);
+        GameObject.Find("Rate").transform.DOLocalMove(new Vector3(0, 1, 0), 1).SetDelay(3f);
         GameObject.Find("Back").transform.DOLocalMove(new Vector3(1.5f, 1, 0), 1).SetDelay(3.5f);
         // The flag keeps the ad to one showing per scene load, however often the menu comes back.
         if (!showAds)
